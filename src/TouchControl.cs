@@ -129,16 +129,16 @@ public class TouchControl : UnityEngine.MonoBehaviour {
 		// earlier held finger set this frame.
 		for(int i = 0;i<UnityEngine.Input.touchCount;i++)
 		{
-			UnityEngine.Touch borat = UnityEngine.Input.GetTouch(i);
-			if(borat.phase == UnityEngine.TouchPhase.Began ||borat.phase == UnityEngine.TouchPhase.Stationary ||borat.phase ==UnityEngine.TouchPhase.Moved)
+			UnityEngine.Touch touch = UnityEngine.Input.GetTouch(i);
+			if(touch.phase == UnityEngine.TouchPhase.Began ||touch.phase == UnityEngine.TouchPhase.Stationary ||touch.phase ==UnityEngine.TouchPhase.Moved)
 			{	
-				if(Acc.GetScreenRect().Contains(borat.position)){
+				if(Acc.GetScreenRect().Contains(touch.position)){
 					controle_active = true;
 					moveCar = 1;
 				}	
 				// usegirs is always true here, so brake and reverse respond only while their
 				// GUITexture is enabled.
-				if(brake.GetScreenRect().Contains(borat.position)&& brake.enabled == usegirs)
+				if(brake.GetScreenRect().Contains(touch.position)&& brake.enabled == usegirs)
 				{
 					controle_active = true;
 					moveCar = 0;
@@ -147,15 +147,15 @@ public class TouchControl : UnityEngine.MonoBehaviour {
 				}
 				// These are independent ifs, so where rects overlap, the later check wins; reverse
 				// after brake leaves moveCar at -1.
-				if(gear.GetScreenRect().Contains(borat.position)&& gear.enabled == usegirs){
+				if(gear.GetScreenRect().Contains(touch.position)&& gear.enabled == usegirs){
 					controle_active = true;
 					moveCar = -1;
 				}	
-				if(left.GetScreenRect().Contains(borat.position) && controllNumber == 2){
+				if(left.GetScreenRect().Contains(touch.position) && controllNumber == 2){
 					controle_active = true;
 					steerangle = -1;
 				}	
-				if(right.GetScreenRect().Contains(borat.position) && controllNumber == 2){
+				if(right.GetScreenRect().Contains(touch.position) && controllNumber == 2){
 					controle_active = true;
 					steerangle = 1;
 				}
@@ -176,18 +176,18 @@ public class TouchControl : UnityEngine.MonoBehaviour {
 				
 			}
 			//Stoppar TouchControle_active om man inte är i touchContollen när man trycker men fingret inte är i kontorllerna
-			if(borat.phase == UnityEngine.TouchPhase.Began ||borat.phase == UnityEngine.TouchPhase.Stationary ||borat.phase ==UnityEngine.TouchPhase.Moved){
-				if(Acc.GetScreenRect().Contains(borat.position) ||brake.GetScreenRect().Contains(borat.position) ||gear.GetScreenRect().Contains(borat.position)){
+			if(touch.phase == UnityEngine.TouchPhase.Began ||touch.phase == UnityEngine.TouchPhase.Stationary ||touch.phase ==UnityEngine.TouchPhase.Moved){
+				if(Acc.GetScreenRect().Contains(touch.position) ||brake.GetScreenRect().Contains(touch.position) ||gear.GetScreenRect().Contains(touch.position)){
 					if(steerangle != 0)
 						controle_active = true;
 				}
-				if(borat.phase == UnityEngine.TouchPhase.Began){
+				if(touch.phase == UnityEngine.TouchPhase.Began){
 					//vid tryck på knappar i touchcontrol
-					if(Acc.GetScreenRect().Contains(borat.position)){//accellerationsknappen trycks
+					if(Acc.GetScreenRect().Contains(touch.position)){//accellerationsknappen trycks
 					}
-					else if(brake.GetScreenRect().Contains(borat.position)){//Handbromsknappen trycks
+					else if(brake.GetScreenRect().Contains(touch.position)){//Handbromsknappen trycks
 					}
-					else if(gear.GetScreenRect().Contains(borat.position)){//Backenknappen trycks
+					else if(gear.GetScreenRect().Contains(touch.position)){//Backenknappen trycks
 					}
 					else{
 						// A new touch outside all three buttons with no steering frees the camera
