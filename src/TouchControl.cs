@@ -114,7 +114,6 @@ public class TouchControl : UnityEngine.MonoBehaviour {
 	void  Update ()
 	{
 
-		bool usegirs = true;
 	
 		if(controllNumber == 3)
 		{
@@ -136,9 +135,8 @@ public class TouchControl : UnityEngine.MonoBehaviour {
 					controle_active = true;
 					moveCar = 1;
 				}	
-				// usegirs is always true here, so brake and reverse respond only while their
-				// GUITexture is enabled.
-				if(brake.GetScreenRect().Contains(touch.position)&& brake.enabled == usegirs)
+				// Brake and reverse respond only while their GUITexture is enabled.
+				if(brake.GetScreenRect().Contains(touch.position)&& brake.enabled)
 				{
 					controle_active = true;
 					moveCar = 0;
@@ -147,7 +145,7 @@ public class TouchControl : UnityEngine.MonoBehaviour {
 				}
 				// These are independent ifs, so where rects overlap, the later check wins; reverse
 				// after brake leaves moveCar at -1.
-				if(gear.GetScreenRect().Contains(touch.position)&& gear.enabled == usegirs){
+				if(gear.GetScreenRect().Contains(touch.position)&& gear.enabled){
 					controle_active = true;
 					moveCar = -1;
 				}	
