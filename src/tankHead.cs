@@ -36,11 +36,11 @@ public class tankHead : UnityEngine.MonoBehaviour
 		if(!TouchControl.controle_active)
 		{
 
-			var kameraFoward = transform.TransformDirection(UnityEngine.Vector3.up);
-			var targetFoward = target.transform.TransformDirection(UnityEngine.Vector3.up);
+			var headUp = transform.TransformDirection(UnityEngine.Vector3.up);
+			var targetUp = target.transform.TransformDirection(UnityEngine.Vector3.up);
 			// A negative dot product means the two up axes point apart; xsign then flips
 			// horizontal drags.
-			if(UnityEngine.Vector3.Dot(kameraFoward,targetFoward) < 0)
+			if(UnityEngine.Vector3.Dot(headUp,targetUp) < 0)
 			{
 				xsign = -1;
 			}
