@@ -64,7 +64,6 @@ public class tankHead : UnityEngine.MonoBehaviour
 					y = ClampAngle(y, yMinLimit, yMaxLimit);
 					
 					UnityEngine.Quaternion rotation = UnityEngine.Quaternion.Euler(y, x, 0);
-					UnityEngine.Vector3 position = rotation * new UnityEngine.Vector3(0.0f, 1.25f, -distance) + target.position;
 					
 					transform.localRotation  = rotation;
 					
